@@ -321,7 +321,7 @@ namespace Braletor.XadForms
                 {
                     e.CellStyle.ForeColor = System.Drawing.Color.Red;
                 }
-                else if (strColumnName == "ConvertStatus" && e.Value.ToString() != EnumUtility.GetEnumDesc(TransStatusEnum.成功) && e.Value.ToString() != EnumUtility.GetEnumDesc(TransStatusEnum.等待转换))
+                else if (strColumnName == "ConvertStatus" && e.Value.ToString() != EnumUtility.GetEnumDesc(TransStatusEnum.Success) && e.Value.ToString() != EnumUtility.GetEnumDesc(TransStatusEnum.inProgress))
                 {
                     e.CellStyle.ForeColor = System.Drawing.Color.Red;
                 }
@@ -504,7 +504,7 @@ namespace Braletor.XadForms
                         try
                         {
                             //开始转换，修改状态
-                            dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.等待转换);
+                            dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.inProgress);
 
                             //创建临时目录
                             string strTempPath = CreateTempPath();
@@ -521,7 +521,7 @@ namespace Braletor.XadForms
                             {
                                 string strTargetPath = Path.Combine(txt_output.Text, strFileName + ".xad");
                                 XadHelper.CompressDirectory(strTempPath, strTargetPath, 6, true, "YOUR_XAD_ARCHIVE_PASSWORD", Logger.Info);
-                                dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.成功);
+                                dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Success);
                             }
                             else
                             {
@@ -533,31 +533,31 @@ namespace Braletor.XadForms
                         catch (Exception ex)
                         {
                             Logger.Error(ex.ToString());
-                            dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.失败);
+                            dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
                         }
                     }
                     else
                     {
-                        dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.PDF与DWG文件不匹配);
+                        dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.VersionInconsistency);
                     }
 
                 }
                 else if (bChecked && !bHasMajor)
                 {
-                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.系统专业为空);
+                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.LackFileMajor);
                 }
                 else if (bChecked && !bHasType)
                 {
-                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.图纸类型为空);
+                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.LackFileType);
                 }
                 else if (bChecked && !bHasDwg)
                 {
-                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.DWG_文件不存在);
+                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.LackDwg);
 
                 }
                 else if (bChecked && !bHasPdf)
                 {
-                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.PDF_文件不存在);
+                    dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.LackPdf);
                 }
             }
 
@@ -596,7 +596,7 @@ namespace Braletor.XadForms
                             File.Move(xadTargetPath, xadPath);
                             if (viewCell != null)
                             {
-                                viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.成功);
+                                viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Success);
                             }
                             Logger.Info("filename:" + filename + "上传转换成功");
                         }
@@ -604,7 +604,7 @@ namespace Braletor.XadForms
                         {
                             if (viewCell != null)
                             {
-                                viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.失败);
+                                viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
                             }
                             Logger.Info("filename:" + filename + "上传转换失败：" + response.Content?.ToString());
                         }
@@ -613,7 +613,7 @@ namespace Braletor.XadForms
                     {
                         if (viewCell != null)
                         {
-                            viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.依赖服务调用失败);
+                            viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.NetworkError);
                         }
                         Logger.Error("ErrorMessage:" + e.Message);
                     }
@@ -621,7 +621,7 @@ namespace Braletor.XadForms
                     {
                         if (viewCell != null)
                         {
-                            viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.失败);
+                            viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
                         }
                         Logger.Error("ErrorMessage:" + e.Message);
                     }

@@ -837,7 +837,7 @@ namespace Braletor.XadConvert
                     var name = "";
                     if (x > -1 && lastX > -1)
                     {
-                        name = str.Substring(x, lastX + 1);
+                        name = str.Substring(0, str.LastIndexOf("层") + 1);
                     }
                     if (code == 300)
                     {

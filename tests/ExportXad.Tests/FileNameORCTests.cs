@@ -1,0 +1,29 @@
+using Braletor.XadConvert;
+using Xunit;
+
+namespace Braletor.XadForms.Tests
+{
+    public class FileNameORCTests
+    {
+        private readonly FileNameORC orc = new FileNameORC();
+
+        [Theory]
+        [InlineData("一~三层", new[] { "1", "2", "3" })]
+        [InlineData("1、2、5层", new[] { "1", "2", "5" })]
+        [InlineData("地下二层", new[] { "-2" })]
+        [InlineData("一层夹层", new[] { "1.5" })]
+        [InlineData("屋顶层", new[] { "300" })]
+        public void CodesByFloor(string floor, string[] codes)
+        {
+            Assert.Equal(codes, orc.GetCodesByFloor(floor));
+        }
+
+        [Fact]
+        public void FloorOfPrefixedFileName()
+        {
+            var floor = orc.GetFloor("建施-一层平面图");
+            Assert.Equal(new[] { 1 }, floor.Item1);
+            Assert.Equal(new[] { "一层" }, floor.Item2);
+        }
+    }
+}
