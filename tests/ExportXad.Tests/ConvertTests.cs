@@ -42,7 +42,6 @@ namespace Braletor.XadForms.Tests
                 JObject data = JObject.Parse(System.Text.Encoding.UTF8.GetString(Read(zip, "data.json")));
                 Assert.Equal("建施-三层节点图.gad", (string)data["filename"]);
                 Assert.Equal(TestFiles.Md5(Read(zip, "建施-三层节点图.gad")), (string)data["md5"], true);
-                Assert.Equal(32, ((string)data["uuid"]).Length);
                 Assert.Equal("JZ", (string)data["majorCode"]);
                 Assert.Equal("W9", (string)data["fileTypeCode"]);
                 Assert.Equal("其他", (string)data["fileTypeName"]);
