@@ -10,6 +10,7 @@ namespace Braletor.XadForms.Tests
         [Theory]
         [InlineData("一~三层", new[] { "1", "2", "3" })]
         [InlineData("1、2、5层", new[] { "1", "2", "5" })]
+        [InlineData("6,8层", new[] { "6", "8" })]
         [InlineData("地下二层", new[] { "-2" })]
         [InlineData("一层夹层", new[] { "1.5" })]
         [InlineData("屋顶层", new[] { "300" })]

@@ -106,7 +106,7 @@ namespace Braletor.XadConvert
                 else
                 {
                     str = str.Replace("层", "");
-                    if (double.TryParse(str, out var t))
+                    if (double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var t))
                     {
                         floor = t;
                     }
