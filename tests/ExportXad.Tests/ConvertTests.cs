@@ -50,6 +50,18 @@ namespace Braletor.XadForms.Tests
         }
 
         [Fact]
+        public void ClearedFloorIsPacked()
+        {
+            TestFiles.Drawing(input, "建施-三层节点图");
+            using (FormDriver driver = new FormDriver())
+            {
+                driver.ChooseFolders(input, output);
+                driver.Grid.Rows[0].Cells["FileFloor"].Value = null;
+                Assert.Equal(new[] { "转换成功" }, driver.Convert());
+            }
+        }
+
+        [Fact]
         public void PlanDrawingIsUploadedThenWrittenOut()
         {
             string stored = TestFiles.NewFolder();

@@ -14,17 +14,21 @@ namespace Braletor.XadForms.Tests
         [InlineData("地下二层", new[] { "-2" })]
         [InlineData("一层夹层", new[] { "1.5" })]
         [InlineData("屋顶层", new[] { "300" })]
+        [InlineData("三百零五层", new[] { "305" })]
         public void CodesByFloor(string floor, string[] codes)
         {
             Assert.Equal(codes, orc.GetCodesByFloor(floor));
         }
 
-        [Fact]
-        public void FloorOfPrefixedFileName()
+        [Theory]
+        [InlineData("建施-一层平面图", 1, "一层")]
+        [InlineData("建施一层平面图", 1, "一层")]
+        [InlineData("建施-屋顶层", 300, "屋顶层")]
+        public void FloorOfPrefixedFileName(string fileName, int code, string name)
         {
-            var floor = orc.GetFloor("建施-一层平面图");
-            Assert.Equal(new[] { 1 }, floor.Item1);
-            Assert.Equal(new[] { "一层" }, floor.Item2);
+            var floor = orc.GetFloor(fileName);
+            Assert.Equal(new[] { code }, floor.Item1);
+            Assert.Equal(new[] { name }, floor.Item2);
         }
     }
 }

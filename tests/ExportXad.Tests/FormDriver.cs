@@ -59,11 +59,12 @@ namespace Braletor.XadForms.Tests
         }
 
         /// <summary>
-        /// 按“转换”，等到每一行都有了最终状态，返回各行状态
+        /// 按“转换”（上传未完成时界面不可操作），等到每一行都有了最终状态，返回各行状态
         /// </summary>
         public string[] Convert()
         {
             Find<Button>("btn_trans").PerformClick();
+            Assert.False(Find<Button>("btn_trans").Enabled && Grid.Rows.Cast<DataGridViewRow>().Any(r => "转换中".Equals(r.Cells["ConvertStatus"].Value)), "上传未完成时界面已可操作");
             Stopwatch watch = Stopwatch.StartNew();
             string[] statuses;
             do

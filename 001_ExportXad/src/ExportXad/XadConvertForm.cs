@@ -10,6 +10,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using System.Drawing;
@@ -398,7 +399,7 @@ namespace Braletor.XadForms
         #endregion
 
         #region 转换
-        private void btn_trans_Click(object sender, EventArgs e)
+        private async void btn_trans_Click(object sender, EventArgs e)
         {
             try
             {
@@ -426,7 +427,7 @@ namespace Braletor.XadForms
                 UpdataUI(false);
 
                 //PDF和DWG验证及转换
-                FileVerificationAndConversion();
+                await FileVerificationAndConversion();
 
                 UpdataUI(true);
 
@@ -478,7 +479,7 @@ namespace Braletor.XadForms
         }
 
         //PDF和DWG图文件验证和转换
-        void FileVerificationAndConversion()
+        async Task FileVerificationAndConversion()
         {
             for (int i = 0; i < dgv_Files.Rows.Count; i++)
             {
@@ -526,7 +527,7 @@ namespace Braletor.XadForms
                             else
                             {
                                 //新增每张图纸后，立即上传到图纸服务器存储
-                                IntegrationRecognitionRrawingUpload(strTempPath, strFileName + ".xad", dgv_Files.Rows[i]);
+                                await IntegrationRecognitionRrawingUpload(strTempPath, strFileName + ".xad", dgv_Files.Rows[i]);
                             }
 
                         }
@@ -564,7 +565,7 @@ namespace Braletor.XadForms
         }
 
         //异步上传图纸数据到图纸服务器
-        private async void IntegrationRecognitionRrawingUpload(string tempPath, string filename, DataGridViewRow viewCell = null)
+        private async Task IntegrationRecognitionRrawingUpload(string tempPath, string filename, DataGridViewRow viewCell = null)
         {
             string xadTempPath = CreateTempPath();
             string xadTargetPath = Path.Combine(xadTempPath, filename);
@@ -653,7 +654,7 @@ namespace Braletor.XadForms
             string strFileMajor = System.Convert.ToString(row.Cells["FileMajor"].Value);
             string strFileType = System.Convert.ToString(row.Cells["FileType"].Value);
             //自定义楼层格式
-            string[] FloorCodes = fileNameORC.GetCodesByFloor(row.Cells["FileFloor"].Value.ToString());
+            string[] FloorCodes = fileNameORC.GetCodesByFloor(System.Convert.ToString(row.Cells["FileFloor"].Value));
 
             //图纸信息
             FileDataEntity fileData = new FileDataEntity();

@@ -468,7 +468,7 @@ namespace Braletor.XadConvert
                { "亿", 100000000 }
            };
 
-            chineseNumber = chineseNumber.Replace("十", "10").Replace("百", "0100").Replace("千", "001000")
+            chineseNumber = Regex.Replace(chineseNumber, "[一二三四五六七八九]百", d => digits[d.Value.Substring(0, 1)] + "00").Replace("十", "10").Replace("百", "0100").Replace("千", "001000")
                 .Replace("万", "10000").Replace("亿", "100000000");
 
             int result = 0;
@@ -716,14 +716,16 @@ namespace Braletor.XadConvert
         {
             int x = -1;
             int lastX = -1;
-            x = str.IndexOf(Regex.Match(str, "首层|屋顶层|地下|负|设备层|基础层").Value);
+            Match m = Regex.Match(str, "首层|屋顶层|地下|负|设备层|基础层");
+            x = m.Success ? str.IndexOf(m.Value) : -1;
+            m = Regex.Match(str, "[一二三四五六七八九十123456789,;~、；，～]*层");
             if (x == -1)
             {
-                x = str.IndexOf(Regex.Match(str, "[一二三四五六七八九十123456789,;~、；，～]*层").Value);
+                x = m.Success ? str.IndexOf(m.Value) : -1;
             }
             else
             {
-                int tempX = str.IndexOf(Regex.Match(str, "[一二三四五六七八九十123456789,;~、；，～]*层").Value);
+                int tempX = m.Success ? str.IndexOf(m.Value) : -1;
                 if (tempX != -1 && tempX < x)
                 {
                     x = tempX;
@@ -731,7 +733,7 @@ namespace Braletor.XadConvert
             }
 
             lastX = str.LastIndexOf("层");
-            str = str.Substring(x, lastX + 1);
+            str = lastX == -1 ? "" : str.Substring(x, lastX - x + 1);
             List<int> codes = new List<int>();
             List<string> names = new List<string>();
             void AddResToResList(int code, string name)
