@@ -35,7 +35,7 @@ namespace Braletor.XadForms
             try
             {
                 //单元格格式化事件委托初始化
-                dgv_Files.CellFormatting += Dgv_transdetial_CellFormatting;
+                dgv_Files.CellFormatting += Dgv_Files_CellFormatting;
                 //给FileMajor和FileType两列赋值
                 //如果某行数据中FileMajor有值，则联动加载该列的数据字典项
                 this.dgv_Files.DataBindingComplete += Dgv_Files_DataBindingComplete;
@@ -80,8 +80,7 @@ namespace Braletor.XadForms
             if (hitTestType == DataGridViewHitTestType.ColumnHeader &&
                dgv_Files.Columns[columnIndex].Name == "FileFloor")
             {
-                string content;
-                content = "为保证更准确的审查，平面图楼层信息建议按照以下方式填写（非平面图无需填写）：\n" +
+                string content = "为保证更准确的审查，平面图楼层信息建议按照以下方式填写（非平面图无需填写）：\n" +
                     "1、地上地下各层—（\"地下 / 负\"）+楼层号+“层”，如一层、2层、地下三层；\n2、夹层—在地上地下各层后注明夹层，如一层夹层；";
                 content += "3、屋顶层—“屋顶层”\n" +
                     "4、标准层—按包含的具体楼层填写；若对应多个楼层，以“、”“,”“;”间隔，\n" +
@@ -145,22 +144,22 @@ namespace Braletor.XadForms
                     ComboBox cb = ((ComboBox)sender);
                     if (cb.SelectedItem != null)
                     {
-                        string strFileSystemMajer = cb.Text;
+                        string strFileSystemMajor = cb.Text;
                         //获取系统专业数据字典明细数据
-                        if (FileTypeItems.ContainsKey(strFileSystemMajer))
+                        if (FileTypeItems.ContainsKey(strFileSystemMajor))
                         {
-                            if ((dgv_Files.CurrentRow.Cells["FileType"] as DataGridViewComboBoxCell) is DataGridViewComboBoxCell)
+                            if (dgv_Files.CurrentRow.Cells["FileType"] is DataGridViewComboBoxCell)
                             {
                                 DataGridViewComboBoxCell comboBoxCell = (dgv_Files.CurrentRow.Cells["FileType"] as DataGridViewComboBoxCell);
                                 //如果切换系统专业，则清空系统行业的值
                                 comboBoxCell.Value = "";
                                 comboBoxCell.Items.Clear();
-                                foreach (string item in FileTypeItems[strFileSystemMajer])
+                                foreach (string item in FileTypeItems[strFileSystemMajor])
                                 {
                                     comboBoxCell.Items.Add(item);
                                 }
                                 string fileName = dgv_Files.CurrentRow.Cells["FileName"].Value.ToString();
-                                switch (strFileSystemMajer)
+                                switch (strFileSystemMajor)
                                 {
                                     case "建筑":
                                         if (fileName.Contains("平面")) { comboBoxCell.Value = "平面图"; }
@@ -313,7 +312,7 @@ namespace Braletor.XadForms
         }
         #endregion
 
-        private void Dgv_transdetial_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
+        private void Dgv_Files_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
         {
             System.String strColumnName = dgv_Files.Columns[e.ColumnIndex].Name;
             if (e.Value != null)
@@ -424,12 +423,12 @@ namespace Braletor.XadForms
                 ClearColumnStatus();
 
                 //转换时，界面不允许操作
-                UpdataUI(false);
+                UpdateUI(false);
 
                 //PDF和DWG验证及转换
                 await FileVerificationAndConversion();
 
-                UpdataUI(true);
+                UpdateUI(true);
 
             }
             catch (Exception exc)
@@ -440,7 +439,7 @@ namespace Braletor.XadForms
 
 
 
-        private void UpdataUI(bool isEnabled)
+        private void UpdateUI(bool isEnabled)
         {
             btn_inputdir.Enabled = isEnabled;
             btn_outputdir.Enabled = isEnabled;
@@ -453,7 +452,7 @@ namespace Braletor.XadForms
         {
             for (int i = 0; i < dgv_Files.Rows.Count; i++)
             {
-                if ((bool)(dgv_Files.Rows[i].Cells[0] as DataGridViewCheckBoxCell).EditedFormattedValue)
+                if ((bool)dgv_Files.Rows[i].Cells["isTrans"].EditedFormattedValue)
                 {
                     return true;
                 }
@@ -465,7 +464,7 @@ namespace Braletor.XadForms
         {
             for (int i = 0; i < dgv_Files.Rows.Count; i++)
             {
-                dgv_Files.Rows[i].Cells[0].Value = true;
+                dgv_Files.Rows[i].Cells["isTrans"].Value = true;
             }
         }
 
@@ -483,7 +482,7 @@ namespace Braletor.XadForms
         {
             for (int i = 0; i < dgv_Files.Rows.Count; i++)
             {
-                bool bChecked = (bool)(dgv_Files.Rows[i].Cells[0] as DataGridViewCheckBoxCell).EditedFormattedValue;
+                bool bChecked = (bool)dgv_Files.Rows[i].Cells["isTrans"].EditedFormattedValue;
                 bool bHasPdf = System.Convert.ToBoolean(dgv_Files.Rows[i].Cells["HasPdf"].Value);
                 bool bHasDwg = System.Convert.ToBoolean(dgv_Files.Rows[i].Cells["HasDwg"].Value);
                 bool bHasMajor = !string.IsNullOrEmpty(System.Convert.ToString(dgv_Files.Rows[i].Cells["FileMajor"].Value));
@@ -527,7 +526,7 @@ namespace Braletor.XadForms
                             else
                             {
                                 //新增每张图纸后，立即上传到图纸服务器存储
-                                await IntegrationRecognitionRrawingUpload(strTempPath, strFileName + ".xad", dgv_Files.Rows[i]);
+                                await IntegrationRecognitionDrawingUpload(strTempPath, strFileName + ".xad", dgv_Files.Rows[i]);
                             }
 
                         }
@@ -565,7 +564,7 @@ namespace Braletor.XadForms
         }
 
         //异步上传图纸数据到图纸服务器
-        private async Task IntegrationRecognitionRrawingUpload(string tempPath, string filename, DataGridViewRow viewCell = null)
+        private async Task IntegrationRecognitionDrawingUpload(string tempPath, string filename, DataGridViewRow viewRow = null)
         {
             string xadTempPath = CreateTempPath();
             string xadTargetPath = Path.Combine(xadTempPath, filename);
@@ -575,15 +574,14 @@ namespace Braletor.XadForms
                 using (var formData = new MultipartFormDataContent())
                 {
                     // 添加文件内容，使用FileStream打开文件
-                    string filePath = xadTargetPath;
-                    var fileStream = new FileStream(filePath, FileMode.Open);
-                    formData.Add(new StreamContent(fileStream), "file", System.IO.Path.GetFileName(filePath));
+                    var fileStream = new FileStream(xadTargetPath, FileMode.Open);
+                    formData.Add(new StreamContent(fileStream), "file", System.IO.Path.GetFileName(xadTargetPath));
 
                     try
                     {
                         //设置请求的超时时间（配置项，毫秒）
                         client.Timeout = System.TimeSpan.FromMilliseconds(recognitionDrawingUploadTimeout);
-                        string fileMD5 = Security.GetFileMD5(filePath);
+                        string fileMD5 = Security.GetFileMD5(xadTargetPath);
                         HttpResponseMessage response = await client.PostAsync(recognitionDrawingUploadUrl + "?md5=" + fileMD5, formData);
                         response.EnsureSuccessStatusCode();
                         dynamic result = JsonConvert.DeserializeObject<dynamic>(await response.Content.ReadAsStringAsync());
@@ -595,34 +593,34 @@ namespace Braletor.XadForms
                                 File.Delete(xadPath);
                             }
                             File.Move(xadTargetPath, xadPath);
-                            if (viewCell != null)
+                            if (viewRow != null)
                             {
-                                viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Success);
+                                viewRow.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Success);
                             }
                             Logger.Info("filename:" + filename + "上传转换成功");
                         }
                         else
                         {
-                            if (viewCell != null)
+                            if (viewRow != null)
                             {
-                                viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
+                                viewRow.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
                             }
                             Logger.Info("filename:" + filename + "上传转换失败：" + response.Content?.ToString());
                         }
                     }
                     catch (HttpRequestException e)
                     {
-                        if (viewCell != null)
+                        if (viewRow != null)
                         {
-                            viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.NetworkError);
+                            viewRow.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.NetworkError);
                         }
                         Logger.Error("ErrorMessage:" + e.Message);
                     }
                     catch (Exception e)
                     {
-                        if (viewCell != null)
+                        if (viewRow != null)
                         {
-                            viewCell.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
+                            viewRow.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
                         }
                         Logger.Error("ErrorMessage:" + e.Message);
                     }
