@@ -18,7 +18,7 @@ namespace Braletor.XadConvert
 
             Dictionary<string, FileInfoEntity> dic = new Dictionary<string, FileInfoEntity>();
             System.IO.DirectoryInfo folder = new System.IO.DirectoryInfo(strFolderPath);
-            foreach (System.IO.FileInfo file in folder.GetFiles("*.dwg").Concat(folder.GetFiles("*.pdf")).ToArray())
+            foreach (System.IO.FileInfo file in folder.GetFiles("*.dwg").Concat(folder.GetFiles("*.pdf")))
             {
                 string name = System.IO.Path.GetFileNameWithoutExtension(file.FullName);
                 FileInfoEntity fileInfoEntity = null;
@@ -132,8 +132,7 @@ namespace Braletor.XadConvert
                     }
                 }
 
-                string floor = fileNameORC.GetFloorByFileName(item.FileName); 
-                item.FileFloor = floor;
+                item.FileFloor = fileNameORC.GetFloorByFileName(item.FileName);
                 result.Add(item);
             }
             return result;

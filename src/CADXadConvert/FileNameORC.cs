@@ -19,8 +19,7 @@ namespace Braletor.XadConvert
             {
                 int x = -1;
                 int lastX = -1;
-                Match m = null;
-                m = Regex.Match(fileName, "首层|屋顶层|地下|负|设备层|基础层");
+                Match m = Regex.Match(fileName, "首层|屋顶层|地下|负|设备层|基础层");
                 if (m.Success)
                 {
                     x = fileName.IndexOf(m.Value);
@@ -66,7 +65,7 @@ namespace Braletor.XadConvert
 
         /// <summary>
         /// 根据楼层名称转换成楼层编码数组，编码数组例如 首层-1，  二层-2，-1~3-> -1,1,2,3
-        /// /// </summary>
+        /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
         public string[] GetCodesByFloor(string str)
@@ -183,7 +182,7 @@ namespace Braletor.XadConvert
         /// <summary>
         /// 楼名名称转楼层编码
         /// 返回楼层编码，例如首层-1，二层-2
-        /// /// </summary>
+        /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
         public double? FloorNameToNum(string str)
@@ -796,15 +795,14 @@ namespace Braletor.XadConvert
                             var lastString = fArray[1];
                             int firstInt = Convert.ToInt32(FloorNameToNum(firstString));
                             int lastInt = Convert.ToInt32(FloorNameToNum(lastString));
-                            if (!Double.IsNaN(firstInt) && !Double.IsNaN(lastInt) && firstInt <= lastInt)
+                            if (firstInt <= lastInt)
                             {
 
-                                var fName = "";
-                                fName = ArabNum2CnNum(firstString.Replace("层", "")) + "层";
+                                var fName = ArabNum2CnNum(firstString.Replace("层", "")) + "层";
                                 AddResToResList(firstInt, fName);
-                                for (var yyy = firstInt + 1; yyy < lastInt; yyy++)
+                                for (var floor = firstInt + 1; floor < lastInt; floor++)
                                 {
-                                    AddResToResList(yyy, ArabNum2CnNum(yyy.ToString()) + "层");
+                                    AddResToResList(floor, ArabNum2CnNum(floor.ToString()) + "层");
                                 }
                                 fName = ArabNum2CnNum(lastString.Replace("层", "")) + "层";
                                 AddResToResList(lastInt, fName);
@@ -882,45 +880,45 @@ namespace Braletor.XadConvert
                 return num;
             }
             string[] arrCnNum = { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
-            string[] arrArabicNum = { "", "十", "百", "千", "万", "亿", "点", "" };
-            string[] lijiaoshuzi = Regex.Replace(num, @"(^0*)", "").Split('.');
+            string[] arrUnitCN = { "", "十", "百", "千", "万", "亿", "点", "" };
+            string[] numParts = Regex.Replace(num, @"(^0*)", "").Split('.');
             string strResult = "";
             int current = 0;
-            for (int i = lijiaoshuzi[0].Length - 1; i >= 0; i--)
+            for (int i = numParts[0].Length - 1; i >= 0; i--)
             {
                 switch (current)
                 {
                     case 0:
-                        strResult = arrArabicNum[7] + strResult; break;
+                        strResult = arrUnitCN[7] + strResult; break;
                     case 4:
-                        if (!Regex.IsMatch(lijiaoshuzi[0], @"0{4}\d{" + (lijiaoshuzi[0].Length - i - 1).ToString() + @"}$"))
+                        if (!Regex.IsMatch(numParts[0], @"0{4}\d{" + (numParts[0].Length - i - 1).ToString() + @"}$"))
                         {
-                            strResult = arrArabicNum[4] + strResult;
+                            strResult = arrUnitCN[4] + strResult;
                         }
                         break;
                     case 8:
-                        strResult = arrArabicNum[5] + strResult;
-                        arrArabicNum[7] = arrArabicNum[5];
+                        strResult = arrUnitCN[5] + strResult;
+                        arrUnitCN[7] = arrUnitCN[5];
                         current = 0;
                         break;
                 }
                 //重点逻辑，自定义零的个数
-                if (current % 4 == 2 && lijiaoshuzi[0][i + 2] != '0' && lijiaoshuzi[0][i + 1] == '0')
+                if (current % 4 == 2 && numParts[0][i + 2] != '0' && numParts[0][i + 1] == '0')
                 {
                     strResult = arrCnNum[0] + strResult;
                 }
-                if (lijiaoshuzi[0][i] != '0')
+                if (numParts[0][i] != '0')
                 {
-                    strResult = arrCnNum[lijiaoshuzi[0][i] - '0'] + arrArabicNum[current % 4] + strResult;
+                    strResult = arrCnNum[numParts[0][i] - '0'] + arrUnitCN[current % 4] + strResult;
                 }
                 current++;
             }
-            if (lijiaoshuzi.Length > 1) //加小数        
+            if (numParts.Length > 1) //加小数        
             {
-                strResult += arrArabicNum[6];
-                for (int i = 0; i < lijiaoshuzi[1].Length; i++)
+                strResult += arrUnitCN[6];
+                for (int i = 0; i < numParts[1].Length; i++)
                 {
-                    strResult += arrCnNum[lijiaoshuzi[1][i] - '0'];
+                    strResult += arrCnNum[numParts[1][i] - '0'];
                 }
             }
             //开头为“一十”，去掉“一”

@@ -83,9 +83,9 @@ namespace PrineVan
 				return strValue;
 			}
 
-			string[] strTeamData = strKw.Replace("\r", "").Split('\n');
+			string[] strLines = strKw.Replace("\r", "").Split('\n');
 
-			foreach (var sz in strTeamData)
+			foreach (var sz in strLines)
 			{
 				string[] data = sz.Split(':');
 				if (
