@@ -181,7 +181,7 @@ namespace Braletor.XadConvert
 
         /// <summary>
         /// 楼名名称转楼层编码
-        /// 返回楼层编码，例如首层-1，二层-2
+        /// 返回楼层编码，例如首层-1，二层-2；多个楼层或区间时返回第一个楼层的编码
         /// </summary>
         /// <param name="str"></param>
         /// <returns></returns>
@@ -222,7 +222,7 @@ namespace Braletor.XadConvert
             {
                 str = str.Replace("层", "");
                 //纯数字的情况
-                if (Double.TryParse(str, out var t))
+                if (Double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var t))
                 {
                     floor = t;
                 }
@@ -234,9 +234,9 @@ namespace Braletor.XadConvert
                     {
                         
                         //区间值的处理
-                        if (str.IndexOf('~') != -1 || str.IndexOf('～') != -1)
+                        if (f.IndexOf('~') != -1 || f.IndexOf('～') != -1)
                         {
-                            var a = str.IndexOf('~') != -1 ? str.Split(new char[] { '~' }) : str.Split(new char[] { '～' });
+                            var a = f.IndexOf('~') != -1 ? f.Split(new char[] { '~' }) : f.Split(new char[] { '～' });
                             double start = 0, end = 0;
                             for (int j = 0; j < a.Length; j++)
                             {
@@ -255,10 +255,11 @@ namespace Braletor.XadConvert
                             {
                                 codes.Append(y);
                             }
+                            floor = floor ?? start;
                         }
                         else
                         {
-                            floor = Convert.ToDouble(CnNum2ArabNum(str));
+                            floor = floor ?? Convert.ToDouble(CnNum2ArabNum(f));
                         }
                     }
                 }
@@ -368,8 +369,8 @@ namespace Braletor.XadConvert
                 }
             }
             returnV += numT2 * arrNum[numT];
-            //处理大于10的反转
-            returnV = ReverseInt(returnV);
+            //处理大于10的反转，以十、百、千结尾时补回反转丢掉的末尾的0
+            returnV = ReverseInt(returnV) * arrNum[Math.Max(Array.IndexOf(arrUnitCN, cnStr.LastOrDefault().ToString()), 0)];
             return returnV;
         }
         /// <summary>
@@ -858,8 +859,9 @@ namespace Braletor.XadConvert
                     AddResToResList(code, name);
                 }
 
-                codes = codes.Where(c => c != 0).ToList();
-                names = names.Where(n => n.Length > 1).ToList();
+                var keep = codes.Select((c, i) => c != 0 && names[i].Length > 1).ToList();
+                codes = codes.Where((c, i) => keep[i]).ToList();
+                names = names.Where((n, i) => keep[i]).ToList();
             }
             catch (Exception ex)
             {

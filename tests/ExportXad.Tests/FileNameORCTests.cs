@@ -15,6 +15,7 @@ namespace Braletor.XadForms.Tests
         [InlineData("一层夹层", new[] { "1.5" })]
         [InlineData("屋顶层", new[] { "300" })]
         [InlineData("三百零五层", new[] { "305" })]
+        [InlineData("一百二十层", new[] { "120" })]
         public void CodesByFloor(string floor, string[] codes)
         {
             Assert.Equal(codes, orc.GetCodesByFloor(floor));
@@ -29,6 +30,23 @@ namespace Braletor.XadForms.Tests
             var floor = orc.GetFloor(fileName);
             Assert.Equal(new[] { code }, floor.Item1);
             Assert.Equal(new[] { name }, floor.Item2);
+        }
+
+        [Fact]
+        public void FloorWithoutNumberHasNoCodeAndNoName()
+        {
+            var floor = orc.GetFloor("地下夹层");
+            Assert.Empty(floor.Item1);
+            Assert.Empty(floor.Item2);
+        }
+
+        [Theory]
+        [InlineData("一~三层", 1)]
+        [InlineData("三,四层", 3)]
+        [InlineData("6,8层", 6)]
+        public void FloorNameOfRangeOrListIsItsFirstFloor(string floor, double code)
+        {
+            Assert.Equal(code, orc.FloorNameToNum(floor));
         }
     }
 }
