@@ -501,13 +501,14 @@ namespace Braletor.XadForms
                     }
                     if (bIsPdfSigned && bIsPdDwgMatch)
                     {
+                        string strTempPath = null;
                         try
                         {
                             //开始转换，修改状态
                             dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.inProgress);
 
                             //创建临时目录
-                            string strTempPath = CreateTempPath();
+                            strTempPath = CreateTempPath();
                             //转换DWG
                             DwgTransToGad(strDwgPath, strTempPath);
                             //复制Dwg和Pdf文件到Temp
@@ -534,6 +535,14 @@ namespace Braletor.XadForms
                         {
                             Logger.Error(ex.ToString());
                             dgv_Files.Rows[i].Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
+                        }
+                        finally
+                        {
+                            //删除临时目录
+                            if (strTempPath != null)
+                            {
+                                Directory.Delete(strTempPath, true);
+                            }
                         }
                     }
                     else
@@ -605,7 +614,7 @@ namespace Braletor.XadForms
                             {
                                 viewRow.Cells["ConvertStatus"].Value = EnumUtility.GetEnumDesc(TransStatusEnum.Failed);
                             }
-                            Logger.Info("filename:" + filename + "上传转换失败：" + response.Content?.ToString());
+                            Logger.Info("filename:" + filename + "上传转换失败：" + await response.Content.ReadAsStringAsync());
                         }
                     }
                     catch (HttpRequestException e)
@@ -717,12 +726,18 @@ namespace Braletor.XadForms
                 CreateNoWindow = true
             };
 
-            Process processDTG = new Process
+            using (Process processDTG = new Process
             {
                 StartInfo = processStartInfo
-            };
-            processDTG.Start();
-            processDTG.WaitForExit();
+            })
+            {
+                processDTG.Start();
+                processDTG.WaitForExit();
+                if (processDTG.ExitCode != 0)
+                {
+                    throw new Exception("GDWGToGAD转换失败，退出码：" + processDTG.ExitCode);
+                }
+            }
         }
         #endregion
 

@@ -2,6 +2,8 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
+using System.Threading.Tasks;
 using Braletor.RecognitionServer;
 using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json.Linq;
@@ -23,15 +25,22 @@ namespace Braletor.XadForms.Tests
             }
         }
 
+        private static string[] TempFolders()
+        {
+            return Directory.GetDirectories(new DirectoryInfo(Path.GetTempPath()).Parent.FullName, "ExportXadTemp*");
+        }
+
         [Fact]
         public void OtherDrawingIsPackedIntoOutputFolder()
         {
             TestFiles.Drawing(input, "建施-三层节点图");
+            string[] tempFolders = TempFolders();
             using (FormDriver driver = new FormDriver())
             {
                 driver.ChooseFolders(input, output);
                 Assert.Equal(new[] { "转换成功" }, driver.Convert());
             }
+            Assert.Equal(tempFolders, TempFolders());
 
             using (ZipFile zip = new ZipFile(Path.Combine(output, "建施-三层节点图.xad")))
             {
@@ -81,6 +90,29 @@ namespace Braletor.XadForms.Tests
                 Assert.Equal(File.ReadAllBytes(Path.Combine(stored, "电施-二层平面图.xad")), File.ReadAllBytes(Path.Combine(output, "电施-二层平面图.xad")));
 
                 Assert.Equal(new[] { "请确认网络连接" }, driver.Convert());
+
+                string log = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ExportXad.log");
+                File.Delete(log);
+                HttpListener refusing = new HttpListener();
+                refusing.Prefixes.Add("http://127.0.0.1:18080/");
+                refusing.Start();
+                Task.Run(() =>
+                {
+                    HttpListenerContext context = refusing.GetContext();
+                    context.Request.InputStream.CopyTo(Stream.Null);
+                    byte[] answer = Encoding.UTF8.GetBytes("{\"code\":\"REFUSED\"}");
+                    context.Response.OutputStream.Write(answer, 0, answer.Length);
+                    context.Response.Close();
+                });
+                try
+                {
+                    Assert.Equal(new[] { "转换失败" }, driver.Convert());
+                }
+                finally
+                {
+                    refusing.Close();
+                }
+                Assert.Contains("上传转换失败：{\"code\":\"REFUSED\"}", File.ReadAllText(log));
             }
         }
 
