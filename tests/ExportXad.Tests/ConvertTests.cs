@@ -94,7 +94,7 @@ namespace Braletor.XadForms.Tests
                 string log = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "ExportXad.log");
                 File.Delete(log);
                 HttpListener refusing = new HttpListener();
-                refusing.Prefixes.Add("http://127.0.0.1:18080/");
+                refusing.Prefixes.Add("http://127.0.0.1:" + new System.Uri(ConfigurationManager.AppSettings["RecognitionDrawingUploadUrl"]).Port + "/");
                 refusing.Start();
                 Task.Run(() =>
                 {
